@@ -1,0 +1,7 @@
+public enum ItemType
+{
+	Nothing,
+	Train,
+	SlantTrain,
+	Barigade
+}
