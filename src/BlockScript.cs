@@ -15,11 +15,12 @@ public class BlockScript : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
+		// The swap comes before any Start, so the coins of GenerateCoinsInBlock follow it.
+		SwapLanes();
 	}
 	
 	void Start () 
 	{
-		SwapLanes();
 		PopulateBlocks();
 	}
 

@@ -8,6 +8,11 @@ public class DestroyObstacle : MonoBehaviour
 		InvokeRepeating("CheckForCameraPosition",1,1);
 	}
 	
+	void OnDisable()
+	{
+		CancelInvoke("CheckForCameraPosition");
+	}
+	
 	void CheckForCameraPosition()
 	{
 		// Once behind the camera the whole obstacle returns to its pool by deactivating its

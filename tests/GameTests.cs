@@ -140,21 +140,31 @@ public class GameTests
 	[Fact]
 	public void CoinsStandInRowsOfThreeOnlyInFreeAndBarigadeSlots()
 	{
-		Load(GameLevel.Block("Test", "T.B.", "S..B", "..TT"));
-		GameLevel.Frames(30);
-		float gap = GameManager.instance.gapBetweenCoins;
+		// The coins follow the lanes as swapped, also where the coin script starts before the block's.
+		GameObject coinsFirst = new GameObject("Coins First");
+		coinsFirst.AddComponent<GenerateCoinsInBlock>();
+		BlockScript trains = coinsFirst.AddComponent<BlockScript>();
+		trains.leftLaneItem = Enumerable.Repeat(ItemType.Train, 4).ToArray();
+		trains.centerLaneItem = trains.rightLaneItem = new ItemType[4];
 		int rows = 0;
-		foreach(Transform block in Blocks())
+		foreach(GameObject test in new[] { GameLevel.Block("Test", "T.B.", "S..B", "..TT"), Engine.Prefab(coinsFirst) })
 		{
-			BlockScript script = block.GetComponent<BlockScript>();
-			ItemType[][] lanes = { script.leftLaneItem, script.centerLaneItem, script.rightLaneItem };
-			foreach(IGrouping<(float, int), Vector3> row in Items(Pools.coinPool, block).GroupBy(c => (c.x, (int)((c.z - block.position.z - script.initialTrainGap) / script.trainLength))))
+			Load(test);
+			PlatformManager.instance.minNoOfPlatform = 20;
+			GameLevel.Frames(130);
+			float gap = GameManager.instance.gapBetweenCoins;
+			foreach(Transform block in Blocks())
 			{
-				ItemType item = lanes[Array.IndexOf(GameManager.instance.lanePositions, row.Key.Item1)][row.Key.Item2];
-				Assert.True(item == ItemType.Nothing || item == ItemType.Barigade);
-				float start = block.position.z + script.initialTrainGap + row.Key.Item2 * script.trainLength + 3;
-				Assert.Equal(new[] { start, start + gap, start + 2 * gap }, row.Select(c => c.z));
-				rows++;
+				BlockScript script = block.GetComponent<BlockScript>();
+				ItemType[][] lanes = { script.leftLaneItem, script.centerLaneItem, script.rightLaneItem };
+				foreach(IGrouping<(float, int), Vector3> row in Items(Pools.coinPool, block).GroupBy(c => (c.x, (int)((c.z - block.position.z - script.initialTrainGap) / script.trainLength))))
+				{
+					ItemType item = lanes[Array.IndexOf(GameManager.instance.lanePositions, row.Key.Item1)][row.Key.Item2];
+					Assert.True(item == ItemType.Nothing || item == ItemType.Barigade);
+					float start = block.position.z + script.initialTrainGap + row.Key.Item2 * script.trainLength + 3;
+					Assert.Equal(new[] { start, start + gap, start + 2 * gap }, row.Select(c => c.z));
+					rows++;
+				}
 			}
 		}
 		Assert.True(rows > 0);
